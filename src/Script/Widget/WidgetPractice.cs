@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace TypingPro
+{
+    public class WidgetPractice : WidgetBase
+    {
+
+
+        public WidgetPractice()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace TypingPro
+{
+    public class PopPanel : MonoBehaviour
+    {
+        public virtual void ShowMe()
+        {
+        }
+
+        public virtual void HideMe()
+        {
+        }
+    }
+}
