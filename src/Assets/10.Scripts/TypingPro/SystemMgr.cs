@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PubAuth;
-using CdUnity.Network.Shared;
-using CdUnity.Network.WebSocket;
 namespace TypingPro
 {
     [Serializable]

@@ -93,7 +93,7 @@ namespace TypingPro
                     break;
             }
         }
-        public void ClickEndFx(string lastInputKId, bool isRight, string focusKid, bool exFx)
+        public void ClickEndFx(string lastInputKId, bool isRight, string focusKid, bool exFx = true)
         {
             if (lastInputKId == focusKid)
             {

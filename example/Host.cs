@@ -1,0 +1,133 @@
+// The host's part of TypingPro (what Unity's player does): loads the scene, runs frames, delivers typed keys and
+// clicks, and reports the texts on screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+namespace TypingPro.Example
+{
+    public class Host
+    {
+        public const float KeyFrames = 0.2f;
+
+        readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
+
+        public SceneBuilder Scene { get; private set; }
+
+        // Builds the scene as Unity loads it (Awake for all); no frame has run yet.
+        public void Build()
+        {
+            Scene = new SceneBuilder();
+            Scene.Build();
+        }
+
+        // Builds the scene and runs the first frames (the data loads).
+        public void Start()
+        {
+            Build();
+            Engine.Run(KeyFrames);
+        }
+
+        public IEnumerable<string> Command(string line)
+        {
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return Changes();
+            switch (words[0])
+            {
+                case "wait":
+                    Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "screen":
+                    return Texts().Where(t => t.text != "").Select(t => t.path + ": " + t.text).ToList();
+                case "click":
+                    Click(words[1], words.Skip(2).ToArray());
+                    Engine.Run(KeyFrames);
+                    break;
+                default:
+                    foreach (var id in words) Key(id);
+                    break;
+            }
+            return Changes();
+        }
+
+        // A key as the Input System delivers it, followed by 0.2 s of frames.
+        public void Key(string id)
+        {
+            Find<SysKeyInput>().onKeyboardInput(new InputAction.CallbackContext(new InputAction(id), true));
+            Engine.Run(KeyFrames);
+        }
+
+        // What a click on a UI button or slider wired to that method does.
+        public object Click(string target, params string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+            int n = 0;
+            int hash = typeName.IndexOf('#');
+            if (hash >= 0)
+            {
+                n = int.Parse(typeName.Substring(hash + 1));
+                typeName = typeName.Substring(0, hash);
+            }
+            var comp = Engine.ActiveComponents().Where(c => IsType(c.GetType(), typeName)).ElementAtOrDefault(n)
+                ?? throw new ArgumentException("no active " + typeName + "#" + n);
+            var mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length)
+                ?? throw new ArgumentException("no method " + method + " with " + args.Length + " args on " + typeName);
+            var ps = mi.GetParameters();
+            var values = new object[args.Length];
+            for (int i = 0; i < args.Length; i++)
+            {
+                var pt = ps[i].ParameterType;
+                values[i] = pt.IsEnum ? Enum.Parse(pt, args[i]) : Convert.ChangeType(args[i], pt, CultureInfo.InvariantCulture);
+            }
+            return mi.Invoke(comp, values);
+        }
+
+        static bool IsType(Type t, string name)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                if (t.Name == name) return true;
+            }
+            return false;
+        }
+
+        // The first active component of that type in scene order.
+        public static T Find<T>() where T : Component => Engine.ActiveComponents().OfType<T>().FirstOrDefault();
+
+        // Every active text, in scene order, with its GameObject path.
+        public static List<(Component comp, string path, string text)> Texts()
+        {
+            var list = new List<(Component, string, string)>();
+            foreach (var c in Engine.ActiveComponents())
+            {
+                string text = c is UnityEngine.UI.Text t ? t.text : c is TMPro.TMP_Text tmp ? tmp.text : null;
+                if (text != null) list.Add((c, PathOf(c.transform), text.Replace("\n", "\\n")));
+            }
+            return list;
+        }
+
+        public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+        // The active texts that changed (or appeared) since the last call, one line each.
+        public List<string> Changes()
+        {
+            var now = Texts();
+            var lines = new List<string>();
+            var seen = new HashSet<Component>();
+            foreach (var (comp, path, text) in now)
+            {
+                seen.Add(comp);
+                if (shown.TryGetValue(comp, out var old) ? old != text : text != "") lines.Add(path + ": " + text);
+                shown[comp] = text;
+            }
+            foreach (var gone in shown.Keys.Where(k => !seen.Contains(k)).ToList()) shown.Remove(gone);
+            return lines;
+        }
+    }
+}
