@@ -90,7 +90,7 @@ namespace PubAuth
 
     public class AuthDlg : MonoBehaviour
     {
-        const int ReplyFrames = 12;
+        const int ReplyFrames = 30;
 
         static readonly List<(int frame, TaskCompletionSource<AvatarResult> answer, AvatarResult result)> replies =
             new List<(int, TaskCompletionSource<AvatarResult>, AvatarResult)>();

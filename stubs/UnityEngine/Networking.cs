@@ -75,7 +75,7 @@ namespace UnityEngine.Networking
         {
             foreach (var req in pending.ToArray())
             {
-                if (!req.fetch.IsCompleted) continue;
+                if (!req.fetch.IsCompleted && !req.url.StartsWith("file:")) continue; // a local file is read within the frame
                 pending.Remove(req);
                 (req.result, req.error, byte[] data) = req.fetch.Result;
                 if (req.handler != null) req.handler.data = data;
