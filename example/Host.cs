@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -83,9 +84,18 @@ namespace TypingPro.Example
             for (int i = 0; i < args.Length; i++)
             {
                 var pt = ps[i].ParameterType;
-                values[i] = pt.IsEnum ? Enum.Parse(pt, args[i]) : Convert.ChangeType(args[i], pt, CultureInfo.InvariantCulture);
+                values[i] = pt.IsEnum ? Enum.Parse(pt, args[i]) : pt == typeof(byte[]) ? File.ReadAllBytes(args[i])
+                    : typeof(Delegate).IsAssignableFrom(pt) ? Bound(pt, args[i]) : Convert.ChangeType(args[i], pt, CultureInfo.InvariantCulture);
             }
             return mi.Invoke(comp, values);
+        }
+
+        // a `<Type>.<Method>` argument: that method of the first active component of that type, as a callback
+        static Delegate Bound(Type delegateType, string target)
+        {
+            int dot = target.LastIndexOf('.');
+            var comp = Engine.ActiveComponents().First(c => IsType(c.GetType(), target.Substring(0, dot)));
+            return Delegate.CreateDelegate(delegateType, comp, target.Substring(dot + 1));
         }
 
         static bool IsType(Type t, string name)
