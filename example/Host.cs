@@ -43,6 +43,8 @@ namespace TypingPro.Example
                     break;
                 case "screen":
                     return Texts().Where(t => t.text != "").Select(t => t.path + ": " + t.text).ToList();
+                case "show":
+                    return Changes().Append(words[1] + ": " + Show(words[1])).ToList();
                 case "click":
                     Click(words[1], words.Skip(2).ToArray());
                     Engine.Run(KeyFrames);
@@ -86,6 +88,25 @@ namespace TypingPro.Example
                 values[i] = pt.IsEnum ? Enum.Parse(pt, args[i]) : Convert.ChangeType(args[i], pt, CultureInfo.InvariantCulture);
             }
             return mi.Invoke(comp, values);
+        }
+
+        // A value the screen shows without text (a slider, a colour, an image, whether something is shown): the
+        // fields or properties after the first dot, read one after another from `<Type>[#n]`.
+        public static object Show(string target)
+        {
+            var names = target.Split('.');
+            object o = Engine.ActiveComponents().Where(c => IsType(c.GetType(), names[0].Split('#')[0]))
+                .ElementAtOrDefault(names[0].Contains('#') ? int.Parse(names[0].Split('#')[1]) : 0) ?? throw new ArgumentException("no active " + names[0]);
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            for (int i = 1; i < names.Length && o != null; i++)
+            {
+                var t = o.GetType();
+                while (t.GetField(names[i], all) == null && t.GetProperty(names[i], all) == null && t.BaseType != null) t = t.BaseType;
+                var f = t.GetField(names[i], all);
+                var p = f == null ? t.GetProperty(names[i], all) ?? throw new ArgumentException("no " + names[i]) : null;
+                o = f != null ? f.GetValue(o) : p.GetValue(o);
+            }
+            return o is float v ? v.ToString(CultureInfo.InvariantCulture) : o ?? "null";
         }
 
         static bool IsType(Type t, string name)
