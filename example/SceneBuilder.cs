@@ -93,6 +93,7 @@ namespace TypingPro.Example
             var clear = Child("btnClearAllData", mePanel.gameObject);
             clear.SetActive(false);
             Set(mePanel, "btnClearAllData", clear);
+            Set(mePanel, "leftDataClearnLabel", Add<Text>("leftDataClearnLabel", clear));
 
             var input = Add<SysKeyInput>("sysKeyInput", sysGo);
             input.onUserInputEvent = new SysKeyInput.UserInputEvent();
