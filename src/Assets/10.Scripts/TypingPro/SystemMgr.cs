@@ -491,9 +491,9 @@ namespace TypingPro
         //clean success..
         public void ClearLeftHandLearningData()
         {
-            userData.CleanLeftData();
             lessonIdMax = 1;
             lessonId = 1;
+            userData.CleanLeftData();
             ShowPageHome();
         }
 
