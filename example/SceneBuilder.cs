@@ -171,6 +171,7 @@ namespace TypingPro.Example
             var wr = Add<WidgetReview>("widgetReview", go, 900, 600);
             var reviewContent = Child("rectContent", wr.gameObject, 900, 600);
             Set(wr, "rectContent", reviewContent.transform);
+            Set(wr, "focusLine", Add<TKCFocusLine>("focusLine", reviewContent));
             var scroll = wr.gameObject.AddComponent<ScrollRect>();
             scroll.content = reviewContent.transform;
             Set(wr, "scrollRect", scroll);
