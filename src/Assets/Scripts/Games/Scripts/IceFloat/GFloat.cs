@@ -166,6 +166,7 @@ namespace TypingPro
 
         void OnEnd()
         {
+            iceFloats[iceFloats.Count - 1].PlayerLeaveMe();
             gPlayer.JumpTo(endCliff.GetPos(), endCliff.GetRotate(), endCliff.transform, () =>
             {
                 gPlayer.OnWin();
