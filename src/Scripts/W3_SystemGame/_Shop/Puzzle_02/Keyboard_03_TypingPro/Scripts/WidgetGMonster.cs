@@ -209,6 +209,7 @@ namespace TypingPro {
 		}
 
 		private void OnGameLose() {
+			timerStart = false;
 			Invoke("CanSpaceNextDelay", 0.5f);
 			acc = 0.0f;
 			spd = 0.0f;
