@@ -215,7 +215,7 @@ namespace TypingPro.Example
             var bloods = new List<ParticleSystem>();
             for (int i = 0; i < 3; i++) bloods.Add(Add<ParticleSystem>("blood" + i, sergeant.gameObject));
             Set(sergeant, "particleBloods", bloods);
-            var ani = Add<Animator>("ani", sergeant.gameObject);
+            var ani = sergeant.gameObject.AddComponent<Animator>();
             ani.AddAnimationEvent("Attack", "OnAttackPlayer", 1f);
             Set(sergeant, "ani", ani);
             var hp = Add<HPBar>("hPBar", wm.gameObject);
