@@ -107,6 +107,9 @@ namespace TypingPro.Example
             foreach (var c in Engine.ActiveComponents())
             {
                 string text = c is UnityEngine.UI.Text t ? t.text : c is TMPro.TMP_Text tmp ? tmp.text : null;
+                // the games' lives (heads) and the monster's HP (a filled bar) are pictures: shown as text
+                if (c is GLifeCount lc) text = "lives " + SceneBuilder.Get<List<PlayerHead>>(lc, "playerHeads").Count;
+                if (c is HPBar hp) text = "HP " + Mathf.RoundToInt(SceneBuilder.Get<UnityEngine.UI.Image>(hp, "hpVal").fillAmount * 100) + "%";
                 if (text != null) list.Add((c, PathOf(c.transform), text.Replace("\n", "\\n")));
             }
             return list;
