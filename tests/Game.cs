@@ -24,6 +24,17 @@ namespace TypingPro.Tests
             if (start) Host.Start();
         }
 
+        // A started game on the home page with that lesson unlocked and open.
+        public static Game AtLesson(int id)
+        {
+            var game = new Game();
+            game.Do("space");
+            game.Mgr.userData.setUnlock(0, id);
+            game.Mgr.OpenLesson(id);
+            game.Do("wait 0.2");
+            return game;
+        }
+
         // A new start of the program on the same saved data.
         public void Restart()
         {

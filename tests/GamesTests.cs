@@ -8,16 +8,6 @@ namespace TypingPro.Tests
 {
     public class GamesTests
     {
-        static Game Open(int lesson)
-        {
-            var game = new Game();
-            game.Do("space");
-            game.Mgr.userData.setUnlock(0, lesson);
-            game.Mgr.OpenLesson(lesson);
-            game.Do("wait 0.2");
-            return game;
-        }
-
         static List<string> FloatKeys() => SceneBuilder.Get<List<string>>(Game.Find<WidgetGFloat>(), "keys");
 
         static string[] Letters(string words) => words.Replace(" ", "").Select(c => c.ToString()).ToArray();
@@ -28,7 +18,7 @@ namespace TypingPro.Tests
         [Fact]
         public void IceFloatGameIsWonByTypingEveryKey()
         {
-            using var game = Open(6);
+            using var game = Game.AtLesson(6);
             Assert.Equal("lives 3", game.Text("widgetGFloat/lifeCount"));
             Assert.Equal(50, Engine.ActiveComponents().OfType<IceFloat>().Count());
             game.Do(FloatKeys().ToArray());
@@ -46,7 +36,7 @@ namespace TypingPro.Tests
         [Fact]
         public void IceFloatGameIsLostByWaitingOnSinkingFloatsAndFRestarts()
         {
-            using var game = Open(14);
+            using var game = Game.AtLesson(14);
             var keys = FloatKeys();
             for (int i = 0; i < 3; i++)
             {
@@ -66,7 +56,7 @@ namespace TypingPro.Tests
         [Fact]
         public void ThreeWrongKeysOnOneFloatCostExactlyOneLife()
         {
-            using var game = Open(6);
+            using var game = Game.AtLesson(6);
             var keys = FloatKeys();
             string wrong = keys[1] == "a" ? "s" : "a";
             game.Do(keys[0], wrong);
@@ -88,7 +78,7 @@ namespace TypingPro.Tests
         [Fact]
         public void MonsterGameIsWonByTypingEveryKey()
         {
-            using var game = Open(7);
+            using var game = Game.AtLesson(7);
             Assert.Equal("HP 100%", game.Text("widgetGMonster/hPBar"));
             Assert.Equal("s", game.Text("charBox0/txtChar"));
             game.Do("s", "a", "d", "d");
@@ -113,7 +103,7 @@ namespace TypingPro.Tests
         [Fact]
         public void MonsterWalksUpOnceTypingStopsAndItsAttackLosesTheGame()
         {
-            using var game = Open(15);
+            using var game = Game.AtLesson(15);
             var sergeant = Game.Find<Sergeant>();
             game.Do("s", "wait 8");
             Assert.Equal(3f, sergeant.transform.localPosition.x, 3);
@@ -130,7 +120,7 @@ namespace TypingPro.Tests
         [Fact]
         public void AccuracyUnderFourFifthsGivesNoStarsAndSpeedAddsToAccuracy()
         {
-            using var game = Open(15);
+            using var game = Game.AtLesson(15);
             game.Do("s", "q", "q", "q", "q", "e", "e", "d", "w", "e", "a", "r", "r", "e", "e", "d", "wait 3");
             Assert.Equal(0, ShownStars());                                   // 12 right of 16: won, but no stars
             Assert.Equal(0, game.Mgr.getLessonData(0, 15).stars);

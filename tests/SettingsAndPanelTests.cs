@@ -9,13 +9,6 @@ namespace TypingPro.Tests
 {
     public class SettingsAndPanelTests
     {
-        static void OpenKeysLesson(Game game)
-        {
-            game.Mgr.userData.setUnlock(0, 2);
-            game.Mgr.OpenLesson(2);
-            game.Do("wait 0.2");
-        }
-
         static Color KeyColor(string board, string keyId)
         {
             var sk = SceneBuilder.Get<StatsKeyboard>(Game.Find<MePanel>(), board);
@@ -32,9 +25,7 @@ namespace TypingPro.Tests
         [Fact]
         public void LanguageSwitchChangesHomeAndLessonTextsAndIsKeptAfterRestart()
         {
-            using var game = new Game();
-            game.Do("space");
-            OpenKeysLesson(game);
+            using var game = Game.AtLesson(2);
             Assert.Equal("Press <sprite=32>", game.Text("widgetKeys/txtTips"));
             game.Do("click TopBar.onChgLan");
             Assert.Equal("请按 <sprite=32>", game.Text("widgetKeys/txtTips"));
@@ -52,9 +43,7 @@ namespace TypingPro.Tests
         [Fact]
         public void MePanelStopsTypingWhileOpenButTildaAndEscapeStillWork()
         {
-            using var game = new Game();
-            game.Do("space");
-            OpenKeysLesson(game);
+            using var game = Game.AtLesson(2);
             game.Do("tilda", "f");
             Assert.Equal("Press <sprite=32>", game.Text("widgetKeys/txtTips"));
             game.Do("tilda", "f");
@@ -88,9 +77,7 @@ namespace TypingPro.Tests
         [Fact]
         public void StatisticsKeyboardsShowEachKeysAccuracyAndPresses()
         {
-            using var game = new Game();
-            game.Do("space");
-            OpenKeysLesson(game);
+            using var game = Game.AtLesson(2);
             game.Do("f", "j", "d", "tilda");
             AssertColor(0f, 1f, KeyColor("statsKeyboardAcc", "f"));
             AssertColor(0.5f, 0.5f, KeyColor("statsKeyboardAcc", "d"));
@@ -129,9 +116,7 @@ namespace TypingPro.Tests
         [Fact]
         public void HandButtonsChangeTheHandImageAndKeyboardAndAreSavedAtOnce()
         {
-            using var game = new Game();
-            game.Do("space");
-            OpenKeysLesson(game);
+            using var game = Game.AtLesson(2);
             var keys = Game.Find<KeyboardKeys>();
             var hand = SceneBuilder.Get<Image>(keys, "imgHand");
             Assert.Equal("f", hand.sprite.name);
@@ -152,7 +137,9 @@ namespace TypingPro.Tests
             Assert.Equal(HandType.nothing, game.Mgr.GetHandType());
             Assert.Equal(2, game.Mgr.lessonId);
             game.Do("space");
-            OpenKeysLesson(game);
+            game.Mgr.userData.setUnlock(0, 2);
+            game.Mgr.OpenLesson(2);
+            game.Do("wait 0.2");
             Assert.False(Game.Find<KeyboardKeys>().rectKeyboard.gameObject.activeSelf);
         }
     }

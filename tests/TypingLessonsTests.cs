@@ -10,16 +10,6 @@ namespace TypingPro.Tests
     {
         static string Keys(string text) => string.Join(" ", text.Select(c => c == ' ' ? "space" : c.ToString()));
 
-        static Game Open(int id)
-        {
-            var game = new Game();
-            game.Do("space");
-            game.Mgr.userData.setUnlock(0, id);
-            game.Mgr.OpenLesson(id);
-            game.Do("wait 0.1");
-            return game;
-        }
-
         static string Trigger(string keyId) =>
             SceneBuilder.Get<Animator>(KeyItems().First(k => k.keyId == keyId), "ani").lastTrigger;
 
@@ -32,7 +22,7 @@ namespace TypingPro.Tests
         [Fact]
         public void KeysLessonCountsEachKeyAndGoesOnToItsLearnPart()
         {
-            using var game = Open(2);
+            using var game = Game.AtLesson(2);
             Assert.Equal("Press <sprite=32>", game.Text("widgetKeys/txtTips"));
             Assert.Equal("f", Hand());
 
@@ -62,7 +52,7 @@ namespace TypingPro.Tests
         [Fact]
         public void LearnLessonMovesTheFocusLineAndOnCompletingUnlocksAndSavesTheNext()
         {
-            using var game = Open(4);
+            using var game = Game.AtLesson(4);
             var learn = Game.Find<WidgetLearn>();
             var boxes = Engine.ActiveComponents().OfType<KeyChar>().ToArray();
             var line = SceneBuilder.Get<TKCFocusLine>(learn, "focusLine").transform;
@@ -90,7 +80,7 @@ namespace TypingPro.Tests
         [Fact]
         public void ReviewWithEveryKeyRightGetsFiveStarsAThousandPointsAndPerfect()
         {
-            using var game = Open(5);
+            using var game = Game.AtLesson(5);
             game.Do(Keys("sad dad adds fads"), "wait 2.5");
             Assert.Equal("100%", game.Text("accProgress/textVal"));
             Assert.Equal("1000", game.Text("sumPts/txtPts"));
@@ -106,7 +96,7 @@ namespace TypingPro.Tests
         [Fact]
         public void ReviewStarsFollowSpeedAndAccuracyAndNoneBelowEightyPercent()
         {
-            using var game = Open(5);
+            using var game = Game.AtLesson(5);
             game.Do(Keys("sad dad aqqq qqqq"), "wait 2");
             Assert.Equal("0", game.Text("sumPts/txtPts"));
             Assert.Equal((0, 0), (game.Mgr.getLessonData(0, 5).stars, game.Mgr.getLessonData(0, 5).points));
@@ -144,7 +134,7 @@ namespace TypingPro.Tests
         [Fact]
         public void PracticeGoesThroughTheReviewWidget()
         {
-            using var game = Open(13);
+            using var game = Game.AtLesson(13);
             Assert.NotNull(Game.Find<WidgetReview>());
             Assert.Null(Game.Find<WidgetPractice>());
             game.Do(Keys("dear draw safe wares"), "wait 2");
@@ -155,7 +145,7 @@ namespace TypingPro.Tests
         [Fact]
         public void OnScreenKeyTypesItsKeyAndEscapeReturnsHome()
         {
-            using var game = Open(2);
+            using var game = Game.AtLesson(2);
             var keyF = KeyItems().FindIndex(k => k.keyId == "f");
             game.Host.Click("KeyItem#" + keyF + ".OnVKeyboardTouch");
             Assert.Equal("Press <sprite=31>", game.Text("widgetKeys/txtTips"));
@@ -168,7 +158,7 @@ namespace TypingPro.Tests
         [Fact]
         public void ARestartKeepsProgressAndKeyStatistics()
         {
-            using var game = Open(5);
+            using var game = Game.AtLesson(5);
             game.Do(Keys("sad dad adds fadq"), "wait 2.5");
 
             game.Restart();
