@@ -241,7 +241,6 @@ namespace UnityEngine
             {
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
-                case WaitForSeconds w: return Time.time >= w.until;
                 default: return true;
             }
         }
@@ -267,9 +266,6 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Exists(i => i.owner == (object)owner && i.method == method);
 
         // ---- Destroy
 
@@ -401,11 +397,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; protected internal set; }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float until;
-        public WaitForSeconds(float seconds) { until = Time.time + seconds; }
     }
 }

@@ -10,12 +10,10 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float time { get; private set; }
         public static float unscaledTime => time;
         public static float realtimeSinceStartup => time;
         public static int frameCount { get; private set; }
-        public static float timeScale = 1f;
 
         internal static void Advance(float dt)
         {

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform and RectTransform: a parent, children and local values; the world position is the
-// parent's plus the local one (no rotation or scale of parents is applied), a rect is its sizeDelta about its pivot.
+// parent's plus the local one (no rotation or scale of parents is applied), a rect is its sizeDelta centred on it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,11 +13,8 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 position
@@ -53,7 +50,6 @@ namespace UnityEngine
         }
 
         public Vector3 InverseTransformPoint(Vector3 p) => p - position;
-        public Vector3 TransformPoint(Vector3 p) => p + position;
     }
 
     public class RectTransform : Transform
@@ -61,11 +57,8 @@ namespace UnityEngine
         public enum Axis { Horizontal, Vertical }
 
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
