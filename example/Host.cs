@@ -68,19 +68,11 @@ namespace TypingPro.Example
         public object Click(string target, params string[] args)
         {
             int dot = target.LastIndexOf('.');
-            string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
-            int n = 0;
-            int hash = typeName.IndexOf('#');
-            if (hash >= 0)
-            {
-                n = int.Parse(typeName.Substring(hash + 1));
-                typeName = typeName.Substring(0, hash);
-            }
-            var comp = Engine.ActiveComponents().Where(c => IsType(c.GetType(), typeName)).ElementAtOrDefault(n)
-                ?? throw new ArgumentException("no active " + typeName + "#" + n);
+            string method = target.Substring(dot + 1);
+            var comp = Target(target.Substring(0, dot));
             var mi = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length)
-                ?? throw new ArgumentException("no method " + method + " with " + args.Length + " args on " + typeName);
+                ?? throw new ArgumentException("no method " + method + " with " + args.Length + " args on " + comp.GetType().Name);
             var ps = mi.GetParameters();
             var values = new object[args.Length];
             for (int i = 0; i < args.Length; i++)
@@ -96,8 +88,7 @@ namespace TypingPro.Example
         static Delegate Bound(Type delegateType, string target)
         {
             int dot = target.LastIndexOf('.');
-            var comp = Engine.ActiveComponents().First(c => IsType(c.GetType(), target.Substring(0, dot)));
-            return Delegate.CreateDelegate(delegateType, comp, target.Substring(dot + 1));
+            return Delegate.CreateDelegate(delegateType, Target(target.Substring(0, dot)), target.Substring(dot + 1));
         }
 
         // A value the screen shows without text (a slider, a colour, an image, whether something is shown): the
@@ -105,8 +96,7 @@ namespace TypingPro.Example
         public static object Show(string target)
         {
             var names = target.Split('.');
-            object o = Engine.ActiveComponents().Where(c => IsType(c.GetType(), names[0].Split('#')[0]))
-                .ElementAtOrDefault(names[0].Contains('#') ? int.Parse(names[0].Split('#')[1]) : 0) ?? throw new ArgumentException("no active " + names[0]);
+            object o = Target(names[0]);
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             for (int i = 1; i < names.Length && o != null; i++)
             {
@@ -117,6 +107,15 @@ namespace TypingPro.Example
                 o = f != null ? f.GetValue(o) : p.GetValue(o);
             }
             return o is float v ? v.ToString(CultureInfo.InvariantCulture) : o ?? "null";
+        }
+
+        // `<Type>` or `<Type>#<n>`: the first (or n-th, from 0) active component of that type in scene order
+        static Component Target(string spec)
+        {
+            var parts = spec.Split('#');
+            int n = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+            return Engine.ActiveComponents().Where(c => IsType(c.GetType(), parts[0])).ElementAtOrDefault(n)
+                ?? throw new ArgumentException("no active " + spec);
         }
 
         static bool IsType(Type t, string name)
