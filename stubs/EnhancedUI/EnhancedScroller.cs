@@ -15,10 +15,6 @@ namespace EnhancedUI.EnhancedScroller
 
     public class EnhancedScrollerCellView : MonoBehaviour
     {
-        public string cellIdentifier;
-        [NonSerialized] public int dataIndex;
-        [NonSerialized] public int cellIndex;
-        [NonSerialized] public bool active;
     }
 
     public class EnhancedScroller : MonoBehaviour
@@ -96,7 +92,6 @@ namespace EnhancedUI.EnhancedScroller
                 prefabOf[view] = cellPrefab;
             }
             view.gameObject.SetActive(true);
-            view.active = true;
             return view;
         }
 
@@ -106,7 +101,6 @@ namespace EnhancedUI.EnhancedScroller
             foreach (var view in visible)
             {
                 if (view == null) continue;
-                view.active = false;
                 view.gameObject.SetActive(false);
                 recycled.Add(view);
             }
@@ -119,8 +113,6 @@ namespace EnhancedUI.EnhancedScroller
             {
                 if (offset + sizes[i] <= top || offset >= bottom) continue;
                 var view = Delegate.GetCellView(this, i, i);
-                view.dataIndex = i;
-                view.cellIndex = i;
                 var rt = (RectTransform)view.transform;
                 rt.sizeDelta = new Vector2(rt.sizeDelta.x, sizes[i]);
                 rt.localPosition = new Vector3(rt.localPosition.x, scrollPosition - offset, rt.localPosition.z);
