@@ -68,6 +68,12 @@ namespace TypingPro.Example
             var main = Child("MainUI", canvasGo, 1920, 1080);
             Set(mgr, "screenObjs", new List<GameObject> { splash, main });
             var topBar = Add<TopBar>("TopBar", main, 1920, 200);
+            foreach (var (panel, label) in new[] { ("panelModule", "moduleLabel"), ("panelLesson", "lessonLabel") })
+            {
+                var panelGo = Child(panel, topBar.gameObject);
+                Set(topBar, panel, panelGo);
+                Set(topBar, label, Add<Text>(label, panelGo));
+            }
             var pageHome = Add<PageHome>("PageHome", main, 1920, 880);
             var pageVideo = Add<PageVideo>("PageVideo", main, 1920, 880);
             var pageTyping = Add<PageTyping>("PageTyping", main, 1920, 880);

@@ -68,6 +68,10 @@ namespace TypingPro.Tests
             game.Do("space");
             Assert.NotNull(Game.Find<PageVideo>());
             Assert.Null(Game.Find<PageHome>());
+            Assert.True(game.Text("lessonLabel") != null && game.Text("moduleLabel") == null);
+
+            game.Do("escape");
+            Assert.True(game.Text("moduleLabel") == "Left hand" && game.Text("lessonLabel") == null);
         }
 
         [Fact]
