@@ -129,6 +129,15 @@ namespace TypingPro.Tests
             var line = SceneBuilder.Get<TKCFocusLine>(review, "focusLine").transform.position;
             var want = chars[60].GetFocusLinePos(SceneBuilder.Get<float>(review, "focusLineSpaceValue"));
             Assert.Equal((want.x, want.y), (line.x, line.y));
+
+            // a word longer than a row: the layout ends, the word starts a row and what follows it the next
+            game.Mgr.getLessonData(0, 5).gparam = "sad " + new string('d', 40) + " fads";
+            game.Mgr.OpenLesson(5);
+            var layout = new System.Threading.Thread(() => game.Do("wait 0.1")) { IsBackground = true };
+            layout.Start();
+            Assert.True(layout.Join(10000));
+            var rows = Engine.ActiveComponents().OfType<TextKeyChar>().Select(c => c.transform.position.y).ToList();
+            Assert.True(rows[0] > rows[4] && rows[4] > rows[45]);
         }
 
         [Fact]

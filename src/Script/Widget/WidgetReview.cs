@@ -138,6 +138,7 @@ namespace TypingPro
                     if (nextX >= rectContent.position.x + rectContent.rect.width * GKismet.Singleton.canvas.scaleFactor)
                     {
                         i = idxSpace;
+                        idxSpace = 0;
 
                         _x = 0;
                         _y = _y + (tkCharHeight + rowSpaceHeight) * GKismet.Singleton.canvas.scaleFactor;
@@ -150,6 +151,7 @@ namespace TypingPro
                 }
                 else if (keys[i] == "enter")
                 {
+                    idxSpace = 0;
 
                     _x = 0;
                     _y = _y + (tkCharHeight + rowSpaceHeight) * GKismet.Singleton.canvas.scaleFactor;
