@@ -44,6 +44,7 @@ namespace TypingPro.Tests
                 Assert.Equal("lives " + (2 - i), game.Text("widgetGFloat/lifeCount"));
             }
             var lines = game.Do("wait 3");
+            Assert.Contains(lines, l => l.EndsWith("summary/sumDur/txtDur: 00:11"));    // the timer runs again after each sinking
             Assert.Contains(lines, l => l.EndsWith("summary/sumPts/txtPts: 0"));
             Assert.Equal(0, ShownStars());
             Assert.False(game.Mgr.getLessonData(0, 15).unlocked);
@@ -71,6 +72,7 @@ namespace TypingPro.Tests
             Assert.False(ice.GetComponentInChildren<CliffFragment>());       // the float is whole again
             game.Do("wait 5");
             Assert.Equal("lives 2", game.Text("widgetGFloat/lifeCount"));   // and the sinking it replaced costs nothing
+            Assert.StartsWith("Accuracy:25% Time:00:06", game.Text("topTips/txtTips"));   // the timer runs again after the fall
             game.Do(keys[1]);
             Assert.Equal(2, SceneBuilder.Get<int>(Game.Find<WidgetGFloat>(), "step"));
         }

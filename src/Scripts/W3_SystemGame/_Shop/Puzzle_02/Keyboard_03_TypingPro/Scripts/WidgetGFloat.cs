@@ -172,6 +172,7 @@ namespace TypingPro {
 										OnGameLose();
 									} else {
 										gFloat.RestartFromStep(step-1);
+										TimerResume();
 									}
 								}
 							);
@@ -227,6 +228,7 @@ namespace TypingPro {
 				OnGameLose();
 			} else {
 				gFloat.RestartFromStep(step-1);
+				TimerResume();
 			}
 		}
 
