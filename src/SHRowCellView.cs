@@ -155,7 +155,7 @@ namespace TypingPro
         {
             if (sdData.unlocked)
             {
-                SystemMgr.Singleton.PlaySndFx(4);   //點開
+                SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);   //點開
                 SystemMgr.Singleton.OpenLesson(sdData.id);
             }
         }

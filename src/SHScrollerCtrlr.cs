@@ -153,7 +153,7 @@ namespace TypingPro
         //Jump Button ->跳轉 最上面
         public void JumpToTop()
         {
-            SystemMgr.Singleton.PlaySndFx(4);   //點開
+            SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);   //點開
             this.scroller.SetScrollPositionImmediately(0f); //起始位置
         }
 
@@ -166,7 +166,7 @@ namespace TypingPro
             }
             else
             {
-                SystemMgr.Singleton.PlaySndFx(4);   //點開
+                SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);   //點開
                 float offY = 0f;   //y軸偏移量
                 bool isFind = false;
                 int iMax;
@@ -207,7 +207,7 @@ namespace TypingPro
         //跟top大約相反
         public void JumpToBottom()
         {
-            SystemMgr.Singleton.PlaySndFx(4);   //點開
+            SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);   //點開
             this.scroller.SetScrollPositionImmediately(this.scroller.Container.rect.height - this.rectMe.rect.height); //最底位置
         }
     }

@@ -185,7 +185,7 @@ namespace TypingPro
                 moduleId = cfg.HasKey("module") ? (int) (cfg["module"] ?? 0) : 0;
 
                 lessonId = cfg.HasKey("lesson") ? (int) (cfg["lesson"] ?? 1) : 1;
-                handType = cfg.HasKey("handtype") ? (HandType) (cfg["handtype"] ?? HandType.left) : 0;
+                handType = cfg.HasKey("handtype") ? (HandType) (cfg["handtype"] ?? HandType.left) : HandType.left;
                 spriteHeadIdx = cfg.HasKey("headidx") ? (int) (cfg["headidx"] ?? 0) : 0;
 
                 if (lang == 1)
@@ -335,7 +335,7 @@ namespace TypingPro
             txtEnterVersion.gameObject.SetActive(true);
 
             txtEnterTips.text = jsonReader.GetStr(39, tpLan);
-            txtEnterVersion.text = jsonReader.GetStr(38, tpLan) + " " + Application.version + "(Android)";
+            txtEnterVersion.text = jsonReader.GetStr((int)JsonStrId.version, tpLan) + " " + Application.version + "(Android)";
 
             if(skipTryAuth){
                 authDlg.DoTryDeviceLoginAsync();
@@ -346,7 +346,7 @@ namespace TypingPro
         {
             if (this.dataReady)
             {
-                PlaySndFx(4, 0);
+                PlaySndFx((int)SfxId.click_out, 0);
                 this.screenObjs[0].SetActive(false);
                 this.screenObjs[1].SetActive(true);
                 this.ShowPageHome();
@@ -381,7 +381,7 @@ namespace TypingPro
         {
             if (screenObjs[1].activeSelf)
             {
-                PlaySndFx(4, 0);
+                PlaySndFx((int)SfxId.click_out, 0);
                 //显示MePanel
                 if (popMask.IsPanel(mePanel))
                 {

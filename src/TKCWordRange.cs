@@ -55,7 +55,7 @@ namespace TypingPro {
 				if ((closeRate < 0.666f) || (wpm < 3)) {
 					ani.SetTrigger("HideMe");
 				} else {
-					txtTips.text = this.wpm.ToString() + SystemMgr.Singleton.jsonReader.GetStr(21, tpLanguage);
+					txtTips.text = this.wpm.ToString() + SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.wpm, tpLanguage);
 					ani.SetTrigger("ShowTips");
 				}
 			}
@@ -64,7 +64,7 @@ namespace TypingPro {
 		public void ChgLan(TPLanguage tpl) {
 			if (gameObject.activeInHierarchy) {
 				tpLanguage = tpl;
-				txtTips.text = wpm.ToString() + SystemMgr.Singleton.jsonReader.GetStr(21, tpl);
+				txtTips.text = wpm.ToString() + SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.wpm, tpl);
 			}
 		}
 

@@ -16,10 +16,10 @@ namespace TypingPro {
 		string wpmstr;
 
 		public void InitMe(TPLanguage tpl) {
-			accstr = SystemMgr.Singleton.jsonReader.GetStr(22, tpl);
-			durstr = SystemMgr.Singleton.jsonReader.GetStr(25, tpl);
-			spdstr = SystemMgr.Singleton.jsonReader.GetStr(3, tpl);
-			wpmstr = SystemMgr.Singleton.jsonReader.GetStr(21, tpl);
+			accstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.accuracy, tpl);
+			durstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.total_time, tpl);
+			spdstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.speed, tpl);
+			wpmstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.wpm, tpl);
 			UpdateAcc(0.0f, 0, 0);
 			gameObject.SetActive(true);
 		}
@@ -41,10 +41,10 @@ namespace TypingPro {
 
 		public void ChgLan(TPLanguage tpl) {
 			if (gameObject.activeInHierarchy) {
-				accstr = SystemMgr.Singleton.jsonReader.GetStr(22, tpl);
-				durstr = SystemMgr.Singleton.jsonReader.GetStr(25, tpl);
-				spdstr = SystemMgr.Singleton.jsonReader.GetStr(3, tpl);
-				wpmstr = SystemMgr.Singleton.jsonReader.GetStr(21, tpl);
+				accstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.accuracy, tpl);
+				durstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.total_time, tpl);
+				spdstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.speed, tpl);
+				wpmstr = SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.wpm, tpl);
 				UpdateMe();
 			}
 		}

@@ -26,14 +26,14 @@ namespace TypingPro
 
 		public void onRestart()
 		{
-			SystemMgr.Singleton.PlaySndFx(4);
+			SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);
 			if (actRestart != null)
 				actRestart();
 		}
 
 		public void onNext()
 		{
-			SystemMgr.Singleton.PlaySndFx(4);
+			SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);
 			if (actNext != null)
 				actNext();
 		}
