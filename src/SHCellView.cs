@@ -36,7 +36,7 @@ namespace TypingPro
                     break;
                 }
 
-                SHRowCellView shr = (SHRowCellView)Instantiate(rowCellViewPrefab, this.transform);
+                SHRowCellView shr = Instantiate(rowCellViewPrefab, this.transform);
                 shr.InitMe(data[startingIndex + i], gridSize, this.tpLanguage);
 
                 items.Add(shr); //going to clear from this list when destroyed

@@ -54,11 +54,9 @@ namespace TypingPro
 
             int idx = 0;
             int cnt = 0;    //列中的數量
-            LessonData ld;
             for(int i=0;i<SystemMgr.Singleton.userData.getLessonGridCnt(); i++)
             {
-                ld = SystemMgr.Singleton.userData.getLessonGrid(i);
-                _data.Add(ld);
+                _data.Add(SystemMgr.Singleton.userData.getLessonGrid(i));
                 if (_data[i].gtype == LessonType.heading)
                 {
                     if (cnt > 0)

@@ -20,7 +20,7 @@ namespace TypingPro
         {
             if (idx < audioClips.Count)
             {
-                SoundPlayer sp = Instantiate(this.soundPlayerPrefab, this.transform) as SoundPlayer;
+                SoundPlayer sp = Instantiate(this.soundPlayerPrefab, this.transform);
                 sp.PlaySound(audioClips[idx], SystemMgr.Singleton.sfxVolume, delay);
             }
         }

@@ -30,9 +30,8 @@ namespace TypingPro
                 isReady = true;
                 //布局键盘
                
-                Vector3 rectKeyboardPos = rectKeyboard.position;
-                rectKeyboardPos.x += padding;
-                Vector3 kbPos = rectKeyboardPos;
+                Vector3 kbPos = rectKeyboard.position;
+                kbPos.x += padding;
                 keyItems.Clear();
                 for (int r = 0; r < kKeyRows.Count; r++)
                 {

@@ -242,8 +242,7 @@ namespace TypingPro
         {
             if (ctx.performed)
             {
-                var opAction = ctx.action;
-                onKeyInput(opAction.name);
+                onKeyInput(ctx.action.name);
             }
         }
     }

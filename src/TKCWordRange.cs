@@ -48,9 +48,9 @@ namespace TypingPro {
 				endTime = Time.realtimeSinceStartup;
 				float time = endTime - startTime;
 				float time_min = time/60;
-				float totalCnt = (float)(endStep - startStep + 1);
+				float totalCnt = endStep - startStep + 1;
 				float wpm = rightCnt/5f/time_min;
-				float closeRate = ((float)rightCnt) / totalCnt; 
+				float closeRate = rightCnt / totalCnt; 
 				this.wpm = (int)wpm;
 				if ((closeRate < 0.666f) || (wpm < 3)) {
 					ani.SetTrigger("HideMe");

@@ -27,9 +27,8 @@ namespace TypingPro
 		public void ShowMe(int spacetextidx, TPLanguage tpl)
 		{
 			this.spaceTextIdx = spacetextidx;
-			var txt = SystemMgr.Singleton.jsonReader.GetStr(spacetextidx, tpl).Replace("※", "<sprite=56>") + "\n" +
-					  SystemMgr.Singleton.jsonReader.GetStr(16, tpl).Replace("※", "<sprite=32>");
-			txtTips.text = txt;
+			txtTips.text = SystemMgr.Singleton.jsonReader.GetStr(spacetextidx, tpl).Replace("※", "<sprite=56>") + "\n" +
+						   SystemMgr.Singleton.jsonReader.GetStr(16, tpl).Replace("※", "<sprite=32>");
 
 			var hash = new Hashtable();
 			hash.Add("position", shwPos);
@@ -55,9 +54,8 @@ namespace TypingPro
 		{
 			if (gameObject.activeInHierarchy)
 			{
-				var txt = SystemMgr.Singleton.jsonReader.GetStr(spaceTextIdx, tpl).Replace("※", "<sprite=56>") + "\n" +
-						  SystemMgr.Singleton.jsonReader.GetStr(16, tpl).Replace("※", "<sprite=32>");
-				txtTips.text = txt;
+				txtTips.text = SystemMgr.Singleton.jsonReader.GetStr(spaceTextIdx, tpl).Replace("※", "<sprite=56>") + "\n" +
+							   SystemMgr.Singleton.jsonReader.GetStr(16, tpl).Replace("※", "<sprite=32>");
 			}
 		}
 	}
