@@ -33,25 +33,25 @@ namespace TypingPro
         private bool playerOnMe = false;
         private int wrongCnt = 0;       //错误次数
 
-        IEnumerator DoFloating(float posy, float amplitude, float period, bool randem = false)
+        IEnumerator DoFloating(float posy, float amplitude, float period, bool randomStart = false)
         {
-            float dt = 0f, myy = 0.0f;
-            if (randem)
+            float dt = 0f, offsetY = 0.0f;
+            if (randomStart)
                 dt = Random.Range(0f, period);
 
             while (doFloating)
             {
                 if (dt < period)
                 {
-                    myy = Mathf.Sin(Mathf.Lerp(0f, 360f, dt / period)) * amplitude;
+                    offsetY = Mathf.Sin(Mathf.Lerp(0f, 360f, dt / period)) * amplitude;
                     dt += Time.deltaTime;
                 }
                 else
                 {
                     dt = 0f;
-                    myy = 0.0f;
+                    offsetY = 0.0f;
                 }
-                this.transform.position = new Vector3(posSrc.x, posy + myy, posSrc.z);
+                this.transform.position = new Vector3(posSrc.x, posy + offsetY, posSrc.z);
                 yield return null;
             }
         }

@@ -125,11 +125,11 @@ namespace TypingPro
         //尝试修改和存储键盘数据
         private void loadAndOverWriteKeyData()
         {
-            string pathtemp = Application.persistentDataPath + "/keysleft.dat";
-            if (File.Exists(pathtemp))
+            string keyDataPath = Application.persistentDataPath + "/keysleft.dat";
+            if (File.Exists(keyDataPath))
             {
                 leftKeyDataDirty = false;
-                StreamReader sr = new StreamReader(pathtemp, true);
+                StreamReader sr = new StreamReader(keyDataPath, true);
                 string strjd = sr.ReadLine();
                 sr.Close();
 

@@ -45,7 +45,7 @@ namespace TypingPro
 
             bgmLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.BGM, tpl);
             sfxLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.SFX, tpl);
-            leftDataClearnLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.ClearAIData, tpl);
+            leftDataClearnLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.ClearLeftData, tpl);
 
             audioGFloat.volume = SystemMgr.Singleton.bgmVolume;
             audioGMonster.volume = SystemMgr.Singleton.bgmVolume;
@@ -96,7 +96,7 @@ namespace TypingPro
         {
             bgmLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.BGM, tpl);
             sfxLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.SFX, tpl);
-            leftDataClearnLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.ClearAIData, tpl);
+            leftDataClearnLabel.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.ClearLeftData, tpl);
             statsAcc.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.AccuracyOfKeys, tpl);
             statsTtl.text = SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.TimesOfPressKeys, tpl);
             txtVersion.text = "TypingPro " + SystemMgr.Singleton.jsonReader.GetStr((int)TxtId.Version, tpl) + " " + Application.version + "(Win)";

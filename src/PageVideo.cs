@@ -93,7 +93,7 @@ namespace TypingPro
         {
             if (videoPlayer.isPlaying)
             {
-                txtSubtitle.text = SystemMgr.Singleton.videoSubtitle.GetIntroLeftHandSubStr(videoId, (float)videoPlayer.time, tpLanguage);
+                txtSubtitle.text = SystemMgr.Singleton.videoSubtitle.GetSubtitleStr(videoId, (float)videoPlayer.time, tpLanguage);
                 imgProgress.fillAmount = (float)videoPlayer.frame / (float)videoPlayer.frameCount;
             }
         }

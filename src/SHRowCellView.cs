@@ -8,7 +8,7 @@ namespace TypingPro
 {
     public class SHRowCellView : MonoBehaviour
     {
-        private LessonData sdData;
+        private LessonData lessonData;
 
         [SerializeField]
         private TextMeshProUGUI txtId;  //第G關
@@ -66,7 +66,7 @@ namespace TypingPro
         //初始填寫
         public void InitMe(LessonData data, float size,TPLanguage tpl)
         {
-            this.sdData = data;
+            this.lessonData = data;
             this.tpLanguage = tpl;
 
             //size
@@ -96,32 +96,32 @@ namespace TypingPro
                 isSizeReady = true;
             }
 
-            txtId.text = sdData.id.ToString();  //G號碼
-            txtLabel.text = this.tpLanguage == TPLanguage.en ? sdData.title_en : sdData.title_cn;   //遊戲名稱
-            lessonIcon.sprite = Resources.Load<Sprite>("Icons/" + Path.GetFileNameWithoutExtension(sdData.icon));  //遊戲圖示
+            txtId.text = lessonData.id.ToString();  //G號碼
+            txtLabel.text = this.tpLanguage == TPLanguage.en ? lessonData.title_en : lessonData.title_cn;   //遊戲名稱
+            lessonIcon.sprite = Resources.Load<Sprite>("Icons/" + Path.GetFileNameWithoutExtension(lessonData.icon));  //遊戲圖示
 
-            switch (sdData.gtype)
+            switch (lessonData.gtype)
             {
                 case LessonType.keys:
                 case LessonType.learn:
                 case LessonType.review:
-                    if (sdData.id < SystemMgr.Singleton.GetFinishedLessonId()) //完成章節
+                    if (lessonData.id < SystemMgr.Singleton.GetFinishedLessonId()) //完成章節
                     {
                         this.imageStars.sprite = this.spriteGreenCheck; //星星變勾勾
                     }
                     else
                     {
-                        this.imageStars.sprite = this.spriteStars[sdData.stars];    //章節星星
+                        this.imageStars.sprite = this.spriteStars[lessonData.stars];    //章節星星
                     }
                     break;
                 default:
-                    this.imageStars.sprite = this.spriteStars[sdData.stars];
+                    this.imageStars.sprite = this.spriteStars[lessonData.stars];
                     break;
             }
 
-            if (sdData.unlocked)    //現在章節enable
+            if (lessonData.unlocked)    //現在章節enable
             {
-                if (sdData.perfect) //打字為100% Perfect
+                if (lessonData.perfect) //打字為100% Perfect
                 {
                     this.TopRightIcon.sprite = this.iconPerfect;
                     this.TopRightIcon.color = Color.white;  //正常顯示
@@ -138,11 +138,11 @@ namespace TypingPro
             }
 
             //keys
-            if (sdData.gtype == LessonType.keys ||
-                sdData.gtype == LessonType.learn ||
-                sdData.gtype == LessonType.review)
+            if (lessonData.gtype == LessonType.keys ||
+                lessonData.gtype == LessonType.learn ||
+                lessonData.gtype == LessonType.review)
             {
-                txtKeys.text = sdData.key1 + sdData.key2;
+                txtKeys.text = lessonData.key1 + lessonData.key2;
             }
             else
             {
@@ -153,10 +153,10 @@ namespace TypingPro
         //Button func  開啟章節
         public void onClickMe()
         {
-            if (sdData.unlocked)
+            if (lessonData.unlocked)
             {
                 SystemMgr.Singleton.PlaySndFx((int)SfxId.click_out);   //點開
-                SystemMgr.Singleton.OpenLesson(sdData.id);
+                SystemMgr.Singleton.OpenLesson(lessonData.id);
             }
         }
     }

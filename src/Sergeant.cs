@@ -115,11 +115,11 @@ namespace TypingPro
         }
 
         //移動到
-        private void MoveTo(float time,Vector3 endpos,Quaternion endrot)
+        private void MoveTo(float delay,Vector3 endpos,Quaternion endrot)
         {
             Hashtable args = new Hashtable();
             args.Add("position", endpos); //目標座標
-            args.Add("delay",time); //延遲時間
+            args.Add("delay",delay); //延遲時間
             args.Add("speed", moveSpeed); //速度
             args.Add("easetype", iTween.EaseType.linear);   //等速移動
 

@@ -50,9 +50,9 @@ namespace TypingPro {
 				float time_min = time/60;
 				float totalCnt = endStep - startStep + 1;
 				float wpm = rightCnt/5f/time_min;
-				float closeRate = rightCnt / totalCnt; 
+				float rightRate = rightCnt / totalCnt; 
 				this.wpm = (int)wpm;
-				if ((closeRate < 0.666f) || (wpm < 3)) {
+				if ((rightRate < 0.666f) || (wpm < 3)) {
 					ani.SetTrigger("HideMe");
 				} else {
 					txtTips.text = this.wpm.ToString() + SystemMgr.Singleton.jsonReader.GetStr((int)JsonStrId.wpm, tpLanguage);

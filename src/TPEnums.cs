@@ -81,7 +81,7 @@ namespace TypingPro
     {
         BGM = 30,
         SFX = 31,
-        ClearAIData = 32,
+        ClearLeftData = 32,
         AccuracyOfKeys = 33,
         TimesOfPressKeys = 34,
         Version = 38

@@ -39,7 +39,7 @@ namespace TypingPro {
 			return rectMe.localPosition;
 		}
 
-		public Vector2 GetRect() {
+		public Vector2 GetSize() {
 			return new Vector2(rectMe.rect.width, rectMe.rect.height);
 		}
 

@@ -31,12 +31,12 @@ namespace TypingPro
 
             leftLessonDatas = new List<LessonData>(leftJsonLessonData);
 
-            string gameOpPath = Application.persistentDataPath + "/userleft.dat";
+            string userDataPath = Application.persistentDataPath + "/userleft.dat";
 
-            if (File.Exists(gameOpPath))
+            if (File.Exists(userDataPath))
             {
                 leftLessonDataDirty = false;
-                StreamReader sr = new StreamReader(gameOpPath, true);
+                StreamReader sr = new StreamReader(userDataPath, true);
                 string strjd = sr.ReadLine();
                 sr.Close();
 

@@ -679,7 +679,7 @@ namespace TypingPro
             fastest_typist_en.Add(new VSData(55, 124.424f, 127.987f, "Just remember practice makes perfect."));
         }
 
-        public string GetIntroLeftHandSubStr(string videoname, float time, TPLanguage tpl)
+        public string GetSubtitleStr(string videoname, float time, TPLanguage tpl)
         {
             VSData vd;
             List<VSData> vsdata_list = null;

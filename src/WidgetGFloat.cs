@@ -265,7 +265,7 @@ namespace TypingPro {
 			points = 0;
 			int module = SystemMgr.Singleton.moduleId;
 			int lesson = lessonData.id;
-			bool unlock_tokenseed = false;
+			bool getperfect = false;
 			if (spd > 20) {
 				stars += 3;
 			} else if (spd > 10) {
@@ -285,7 +285,7 @@ namespace TypingPro {
 			if (stars > 0) {
 				switch (stars) {
 				case 6:
-					unlock_tokenseed = SystemMgr.Singleton.userData.setPerfect(module, lesson);
+					getperfect = SystemMgr.Singleton.userData.setPerfect(module, lesson);
 					stars = 5;
 					points = 1000;
 					break;
@@ -311,7 +311,7 @@ namespace TypingPro {
 				SystemMgr.Singleton.userData.setPoints(module, lesson, points);
 			}
 			topTips.HideMe();
-			StartCoroutine(DoShowSummary(2, unlock_tokenseed));
+			StartCoroutine(DoShowSummary(2, getperfect));
 		}
 			
 		private IEnumerator DoShowSummary(float time, bool showper) {

@@ -32,9 +32,9 @@ namespace TypingPro
         private CharKeyboardData keyDat;
 
         #endregion
-        public override void ShowMe(LessonData ldt, KeyboardKeys kkeys, TypingBottomBar tbb, TypingBottomTips tdt, TPLanguage tpl, PageTyping pt)
+        public override void ShowMe(LessonData ldt, KeyboardKeys kkeys, TypingBottomBar tbb, TypingBottomTips tbt, TPLanguage tpl, PageTyping pt)
         {
-            base.ShowMe(ldt, kkeys, tbb, tdt, tpl, pt);
+            base.ShowMe(ldt, kkeys, tbb, tbt, tpl, pt);
 
             topTips.HideMe();
             bottomTips?.HideMe();
@@ -101,8 +101,7 @@ namespace TypingPro
             if (keyDat == null)
                 return;
 
-            string a = kId;
-            string b = "";
+            string focusKid = "";
             bool success = false;
 
             if (kId == keyDat.id)
@@ -124,7 +123,7 @@ namespace TypingPro
                 if (step < keys.Count)
                 {
                     keyDat = SystemMgr.Singleton.jsonReader.GetKKeyDataByKeyChar(keys[step]);
-                    b = keyDat.id;
+                    focusKid = keyDat.id;
                     UpdateMe(keyDat);
                 }
                 else
@@ -136,12 +135,12 @@ namespace TypingPro
             }
             else
             {
-                b = keyDat.id;
+                focusKid = keyDat.id;
                 SystemMgr.Singleton.PlaySndFx(1);
                 SystemMgr.Singleton.AddKeyDataWrong(keyDat.id);
             }
 
-            keyboardKeys.ClickEndFx(a, success, b);
+            keyboardKeys.ClickEndFx(kId, success, focusKid);
         }
 
         public override void OnRestart()

@@ -148,8 +148,7 @@ namespace TypingPro
             if (keyDat == null)
                 return;
 
-            string a = kId;
-            string b = "";
+            string focusKid = "";
             bool success = false;
 
             if (kId == keyDat.id)
@@ -171,7 +170,7 @@ namespace TypingPro
                 if (step < keys.Count)
                 {
                     keyDat = SystemMgr.Singleton.jsonReader.GetKKeyDataByKeyChar(keys[step]);
-                    b = keyDat.id;
+                    focusKid = keyDat.id;
                     UpdateMe();
                     int i = step % GKismet.rowCharCntInLearn;
                     focusLine.MoveTo(keyChars[i].GetFocusLinePos(focusLineSpaceValue), keyChars[i].GetFocusLineWidth());
@@ -190,9 +189,9 @@ namespace TypingPro
                 SystemMgr.Singleton.PlaySndFx(1);
                 SystemMgr.Singleton.AddKeyDataWrong(keyDat.id);
                 keyChars[step % GKismet.rowCharCntInLearn].InputWrongFx();
-                b = keyDat.id;
+                focusKid = keyDat.id;
             }
-            keyboardKeys.ClickEndFx(a, success, b);
+            keyboardKeys.ClickEndFx(kId, success, focusKid);
         }
 
         private void UpdateMe()

@@ -96,11 +96,11 @@ namespace TypingPro
 
             keys.Clear();
 
-            var arrWord = new List<string>(ldt.gparam.Select(c => c.ToString()));
+            var chars = new List<string>(ldt.gparam.Select(c => c.ToString()));
 
-            for (int i = 0; i < arrWord.Count; i++)
+            for (int i = 0; i < chars.Count; i++)
             {
-                CharKeyboardData kkDat = SystemMgr.Singleton.jsonReader.GetKKeyDataByKeyChar(arrWord[i]);
+                CharKeyboardData kkDat = SystemMgr.Singleton.jsonReader.GetKKeyDataByKeyChar(chars[i]);
 
                 if (kkDat != null)
                     keys.Add(kkDat.id);
@@ -134,7 +134,7 @@ namespace TypingPro
 
                 if (idxSpace > 0)
                 {
-                    float nextX = tkChars[i].GetPos().x + tkChars[i].GetRect().x * GKismet.Singleton.canvas.scaleFactor;
+                    float nextX = tkChars[i].GetPos().x + tkChars[i].GetSize().x * GKismet.Singleton.canvas.scaleFactor;
                     if (nextX >= rectContent.position.x + rectContent.rect.width * GKismet.Singleton.canvas.scaleFactor)
                     {
                         i = idxSpace;
@@ -255,9 +255,8 @@ namespace TypingPro
 
             TimerResume();
 
-            string a = kId;
-            string b = "";
-            bool _belong = false;
+            string focusKid = "";
+            bool success = false;
 
             if (kId == keyDat.id)
             {
@@ -271,7 +270,7 @@ namespace TypingPro
                 }
                 SystemMgr.Singleton.AddKeyDataRight(keyDat.id);
 
-                _belong = true;
+                success = true;
                 tkChars[step].ShowRightFx();
 
                 curWordRange?.KeyInput(step, true);
@@ -294,7 +293,7 @@ namespace TypingPro
             if (step < keys.Count)
             {
                 keyDat = SystemMgr.Singleton.jsonReader.GetKKeyData(keys[step]);
-                b = keyDat.id;
+                focusKid = keyDat.id;
                 UpdateMe();
                 focusLine.MoveToLocal(this.rectContent.InverseTransformPoint(tkChars[step].GetFocusLinePos(focusLineSpaceValue)), tkChars[step].GetFocusLineWidth());
 
@@ -312,7 +311,7 @@ namespace TypingPro
                     if (coroutineScroller != null)
                         StopCoroutine(coroutineScroller);
 
-                    coroutineScroller = StartCoroutine(ScrollSMoothMove(nextVal, 0.5f));
+                    coroutineScroller = StartCoroutine(ScrollSmoothMove(nextVal, 0.5f));
                 }
             }
             else
@@ -328,7 +327,7 @@ namespace TypingPro
 
             UpdateWordRange();
 
-            keyboardKeys.ClickEndFx(a, _belong, b, false);
+            keyboardKeys.ClickEndFx(kId, success, focusKid, false);
 
         }
 
@@ -518,7 +517,7 @@ namespace TypingPro
 
                         TextKeyChar head = tkChars[step];
                         TextKeyChar tail = tkChars[wordRangeRightIdx];
-                        float wordRangeWidth = (tail.GetPos().x - head.GetPos().x) / GKismet.Singleton.canvas.scaleFactor + tail.GetRect().x;
+                        float wordRangeWidth = (tail.GetPos().x - head.GetPos().x) / GKismet.Singleton.canvas.scaleFactor + tail.GetSize().x;
 
                         curWordRange = Instantiate(wordRangePrefab, rectContent.transform);
                         curWordRange.InitMe(head.GetPos(), wordRangeWidth, step, wordRangeRightIdx, tpLanguage);
@@ -568,7 +567,7 @@ namespace TypingPro
 
         #region Scroller
 
-        private IEnumerator ScrollSMoothMove(float val, float time)
+        private IEnumerator ScrollSmoothMove(float val, float time)
         {
             float dt = 0;
             float v = scrollRect.verticalNormalizedPosition;

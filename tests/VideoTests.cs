@@ -74,13 +74,13 @@ namespace TypingPro.Tests
         public void SubtitleLookupIsStrictlyBetweenStartAndEndAndEmptyOtherwise()
         {
             var vs = new VideoSubtitle();
-            Assert.Equal("so", vs.GetIntroLeftHandSubStr("intro_lefthand", 1f, TPLanguage.en));
-            Assert.Equal("如此", vs.GetIntroLeftHandSubStr("intro_lefthand", 1f, TPLanguage.cn));
-            Assert.Equal("", vs.GetIntroLeftHandSubStr("intro_lefthand", 1.5f, TPLanguage.en));
-            Assert.Equal("", vs.GetIntroLeftHandSubStr("intro_lefthand", 3.6f, TPLanguage.en));
-            Assert.Equal("", vs.GetIntroLeftHandSubStr("intro_lefthand", 0f, TPLanguage.en));
-            Assert.Equal("", vs.GetIntroLeftHandSubStr("intro_lefthand", 90f, TPLanguage.en));
-            Assert.Equal("", vs.GetIntroLeftHandSubStr("no_such_video", 1f, TPLanguage.en));
+            Assert.Equal("so", vs.GetSubtitleStr("intro_lefthand", 1f, TPLanguage.en));
+            Assert.Equal("如此", vs.GetSubtitleStr("intro_lefthand", 1f, TPLanguage.cn));
+            Assert.Equal("", vs.GetSubtitleStr("intro_lefthand", 1.5f, TPLanguage.en));
+            Assert.Equal("", vs.GetSubtitleStr("intro_lefthand", 3.6f, TPLanguage.en));
+            Assert.Equal("", vs.GetSubtitleStr("intro_lefthand", 0f, TPLanguage.en));
+            Assert.Equal("", vs.GetSubtitleStr("intro_lefthand", 90f, TPLanguage.en));
+            Assert.Equal("", vs.GetSubtitleStr("no_such_video", 1f, TPLanguage.en));
         }
     }
 }
