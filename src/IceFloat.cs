@@ -73,7 +73,6 @@ namespace TypingPro
             StopAllCoroutines();
             iTween.Stop();
             doFloating = true;
-            iceFloat.gameObject.SetActive(true);
             StartCoroutine(DoFloating(posSrc.y, -0.05f, 240f, true));
         }
 

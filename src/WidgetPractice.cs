@@ -4,11 +4,5 @@ namespace TypingPro
 {
     public class WidgetPractice : WidgetBase
     {
-
-
-        public WidgetPractice()
-        {
-        }
-
     }
 }
