@@ -13,7 +13,7 @@ namespace TypingPro.Example
 {
     public class Host
     {
-        public const float KeyFrames = 0.2f;
+        public const float KeySeconds = 0.2f;
 
         readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
 
@@ -30,7 +30,7 @@ namespace TypingPro.Example
         public void Start()
         {
             Build();
-            Engine.Run(KeyFrames);
+            Engine.Run(KeySeconds);
         }
 
         public IEnumerable<string> Command(string line)
@@ -48,7 +48,7 @@ namespace TypingPro.Example
                     return Changes().Append(words[1] + ": " + Show(words[1])).ToList();
                 case "click":
                     Click(words[1], words.Skip(2).ToArray());
-                    Engine.Run(KeyFrames);
+                    Engine.Run(KeySeconds);
                     break;
                 default:
                     foreach (var id in words) Key(id);
@@ -61,7 +61,7 @@ namespace TypingPro.Example
         public void Key(string id)
         {
             Find<SysKeyInput>().onKeyboardInput(new InputAction.CallbackContext(new InputAction(id), true));
-            Engine.Run(KeyFrames);
+            Engine.Run(KeySeconds);
         }
 
         // What a click on a UI button or slider wired to that method does.

@@ -25,7 +25,7 @@ namespace TypingPro.Tests
             var lines = game.Do("wait 5");
             Assert.Contains(lines, l => l.EndsWith("summary/sumPts/txtPts: 1000"));
             Assert.Equal(5, ShownStars());
-            Assert.Equal("lives 3", game.Text("widgetGFloat/lifeCount"));   // the last float no longer sinks under him
+            Assert.Equal("lives 3", game.Text("widgetGFloat/lifeCount"));   // the last float does not sink under him
 
             game.Restart();
             Assert.Equal(5, game.Mgr.getLessonData(0, 6).stars);

@@ -313,21 +313,21 @@ namespace UnityEngine
 
         // ---- messages by name (reach private methods, as Unity's do)
 
-        static MethodInfo Find(Type type, string name, int args)
+        static MethodInfo Find(Type type, string name, int argCount)
         {
-            if (methods.TryGetValue((type, name + args), out var m)) return m;
+            if (methods.TryGetValue((type, name + argCount), out var m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
             {
                 foreach (var mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (mi.Name == name && mi.GetParameters().Length == args)
+                    if (mi.Name == name && mi.GetParameters().Length == argCount)
                     {
                         m = mi;
                         break;
                     }
                 }
             }
-            methods[(type, name + args)] = m;
+            methods[(type, name + argCount)] = m;
             return m;
         }
 
