@@ -30,6 +30,7 @@ namespace TypingPro
 
             videoId = Path.GetFileNameWithoutExtension(ldt.gparam);
             VideoClip vc = Resources.Load<VideoClip>("Video/" + videoId);
+            if (videoPlayer.targetTexture != null) Destroy(videoPlayer.targetTexture);
             RenderTexture rt = new RenderTexture((int)vc.width, (int)vc.height, 24);
             float val = (float)vc.height / (float)vc.width;
             Vector2 vs = new Vector2(Screen.width, Screen.width * val);

@@ -72,7 +72,7 @@ namespace TypingPro
                 imgRingMarkProgress.fillAmount = progress;
                 imgUpperProgress.fillAmount = progress;
 
-                textVal.text = ((int)spd).ToString();
+                textVal.text = ((int)Mathf.Lerp(0, spd, dt / time)).ToString();
 
                 if (progress > 0.1f)
                 {

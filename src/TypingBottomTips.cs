@@ -46,6 +46,7 @@ namespace TypingPro
 
 		public void HideMe()
 		{
+			iTween.Stop(gameObject);
 			rectMe.position = srcPos;
 			isShowed = false;
 		}

@@ -33,6 +33,10 @@ namespace TypingPro
 
             string userDataPath = Application.persistentDataPath + "/userleft.dat";
 
+            foreach (LessonData itemData in leftLessonDatas)
+            {
+                leftLessonDic[itemData.id] = itemData;
+            }
             if (File.Exists(userDataPath))
             {
                 leftLessonDataDirty = false;
@@ -68,10 +72,6 @@ namespace TypingPro
             }
             else
             {
-                foreach (LessonData itemData in leftLessonDatas)
-                {
-                    leftLessonDic[itemData.id] = itemData;
-                }
                 leftLessonDataDirty = true;
                 saveData();
             }

@@ -30,6 +30,22 @@ namespace TypingPro.Tests
         }
 
         [Fact]
+        public void LessonsMissingFromTheSaveAreStillKeptAndSaved()
+        {
+            using var game = new Game(start: false);
+            File.WriteAllText(Path.Combine(game.Dir, "userleft.dat"),
+                GKismet.encodingStr("[{\"id\":1,\"unlocked\":true,\"stars\":3,\"perfect\":false,\"points\":500}]"));
+            game.Host.Start();
+            game.Do("space");
+            Assert.Equal(3, game.Mgr.getLessonData(0, 1).stars);
+            Assert.True(game.Mgr.userData.setUnlock(0, 2));
+            game.Mgr.SaveUserData();
+
+            game.Restart();
+            Assert.True(game.Mgr.getLessonData(0, 2).unlocked);
+        }
+
+        [Fact]
         public void HomeGridShowsLessonsAndOpensOnlyUnlockedOnes()
         {
             using var game = new Game();

@@ -50,6 +50,15 @@ namespace TypingPro.Tests
         }
 
         [Fact]
+        public void KeysTipsLeftWhileSlidingInStayHidden()
+        {
+            using var game = Game.AtLesson(2);
+            game.Do("f", "d", "escape", "wait 0.5", "click SHRowCellView#1.onClickMe", "wait 0.5");
+            Assert.Equal("Press <sprite=32>", game.Text("widgetKeys/txtTips"));
+            Assert.False(Game.Find<TypingBottomTips>().isShowed);
+        }
+
+        [Fact]
         public void LearnLessonMovesTheFocusLineAndOnCompletingUnlocksAndSavesTheNext()
         {
             using var game = Game.AtLesson(4);
@@ -81,7 +90,10 @@ namespace TypingPro.Tests
         public void ReviewWithEveryKeyRightGetsFiveStarsAThousandPointsAndPerfect()
         {
             using var game = Game.AtLesson(5);
-            game.Do(Keys("sad dad adds fads"), "wait 2.5");
+            game.Do(Keys("sad dad adds fads"), "wait 1");
+            string speedOnTheWay = game.Text("spdProgress/textVal");
+            game.Do("wait 1.5");
+            Assert.True(int.Parse(speedOnTheWay) < int.Parse(game.Text("spdProgress/textVal")));   // it counts up with its ring
             Assert.Equal("100%", game.Text("accProgress/textVal"));
             Assert.Equal("1000", game.Text("sumPts/txtPts"));
             Assert.StartsWith("Accuracy:100% Time:00:03 Speed:", game.Text("topTips/txtTips"));

@@ -57,6 +57,7 @@ namespace TypingPro.Tests
             game.Mgr.userData.setUnlock(0, 8);
             game.Mgr.OpenLesson(8);
             var page = Game.Find<PageVideo>();
+            var firstTexture = SceneBuilder.Get<VideoPlayer>(page, "videoPlayer").targetTexture;
             Assert.False(SceneBuilder.Get<GameObject>(page, "btnNext").activeSelf);
             game.Do("wait 0.5", "space");
             Assert.Equal("Ever notice how typing and sitting go hand-in-hand?", game.Text("PageVideo/txtSubtitle"));
@@ -68,6 +69,7 @@ namespace TypingPro.Tests
             game.Do("space");
             Assert.False(page.isActiveAndEnabled);
             Assert.Equal(9, game.Mgr.lessonId);
+            Assert.False(firstTexture);                                      // shown again, the page let its first texture go
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the iTween asset (an outside tweening library): MoveTo and ValueTo with the arguments the game passes,
-// stepped by the engine's frame loop, messages by name at start, on update and at the end, and Stop() for all of them.
+// stepped by the engine's frame loop, messages by name at start, on update and at the end, and Stop() for all of them or for one object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,6 +51,13 @@ public class iTween
     {
         foreach (var tw in running) tw.ended = true;
         running.Clear();
+    }
+
+    // ends the running tweens of that object, without callbacks
+    public static void Stop(GameObject target)
+    {
+        foreach (var tw in running) if (tw.target == (object)target) tw.ended = true;
+        running.RemoveAll(tw => tw.ended);
     }
 
     static void Add(iTween tw)
