@@ -71,7 +71,7 @@ namespace TypingPro
             wrongCnt = 0;
             this.transform.position = pos;
             StopAllCoroutines();
-            iTween.Stop();
+            iTween.Stop(gameObject);
             doFloating = true;
             StartCoroutine(DoFloating(posSrc.y, -0.05f, 240f, true));
         }
@@ -88,7 +88,7 @@ namespace TypingPro
             wrongCnt = 0;
             this.transform.position = posSrc;
             StopAllCoroutines();
-            iTween.Stop();
+            iTween.Stop(gameObject);
             doFloating = true;
             StartCoroutine(DoFloating(posSrc.y, -0.05f, 240f, false));
         }
@@ -96,7 +96,7 @@ namespace TypingPro
         public void HideMe()
         {
             StopAllCoroutines();
-            iTween.Stop();
+            iTween.Stop(gameObject);
             this.gameObject.SetActive(false);
         }
 

@@ -170,7 +170,7 @@ namespace TypingPro
             ShowRandomBloodVFx();   //隨機噴發血之一
 
             fireCntForDamagePart++;
-            if (this.fireCntForDamagePart > this.fireCntPerPart)
+            if (this.fireCntForDamagePart >= this.fireCntPerPart)
             {
                 this.fireCntForDamagePart = 0f;
                 RandomDamagePart(); //執行掉落

@@ -78,6 +78,15 @@ namespace TypingPro.Tests
         }
 
         [Fact]
+        public void AFloatComingBackStopsOnlyItsOwnMove()
+        {
+            using var game = Game.AtLesson(6);
+            game.Do(FloatKeys()[0], "wait 3.8", "tilda", "wait 1");   // the me panel slides in as his sunk float comes back
+            var me = Game.Find<MePanel>();
+            Assert.Equal(SceneBuilder.Get<Vector3>(me, "posShow"), me.transform.position);
+        }
+
+        [Fact]
         public void MonsterGameIsWonByTypingEveryKey()
         {
             using var game = Game.AtLesson(7);
@@ -89,7 +98,7 @@ namespace TypingPro.Tests
             game.Do("a", "d", "f", "a", "d", "a", "d", "d");
             Assert.Equal("HP 0%", game.Text("widgetGMonster/hPBar"));
             var parts = SceneBuilder.Get<List<BodyParts>>(Game.Find<Sergeant>(), "bodyParts");
-            Assert.Equal(4, parts.Sum(p => p.lstParts.FindIndex(o => o.activeSelf)));   // a part falls every third hit
+            Assert.Equal(6, parts.Sum(p => p.lstParts.FindIndex(o => o.activeSelf)));   // a part falls every second hit, the last with the last hit
 
             var lines = game.Do("wait 5");
             Assert.Contains(lines, l => l.EndsWith("summary/sumPts/txtPts: 1000"));
