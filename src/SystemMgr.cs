@@ -649,7 +649,7 @@ namespace TypingPro
                 mePanel.ShowHeadTip("未登录，头像更换不会被保存");
                 return;
             }
-            if (PubAuthGlobalData.Avatar == PresetTokenPrefix + idx)
+            if (!presetSyncing && PubAuthGlobalData.Avatar == PresetTokenPrefix + idx)
             {
                 return;
             }

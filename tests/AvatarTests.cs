@@ -24,6 +24,8 @@ namespace TypingPro.Tests
             game.Do("space", "tilda", "click MePanel.OnHeadChg 2", "wait 1");
             Assert.Equal("preset:2", PubAuthGlobalData.Avatar);
             Assert.Equal("head2", Head(game).sprite.name);
+            game.Do("click MePanel.OnHeadChg 1", "click MePanel.OnHeadChg 2", "wait 1");   // back to 2 while 1 is sent
+            Assert.Equal("preset:2", PubAuthGlobalData.Avatar);
 
             game.Restart();
             Assert.Equal("head2", Head(game).sprite.name);
